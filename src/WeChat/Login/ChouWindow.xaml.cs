@@ -52,28 +52,34 @@ namespace WeChat.Login
         {
             try
             {
-                // Polls every 4 seconds until the status is 1. Any exception ends polling
-                // silently, including the ThreadAbortException raised when the window closes.
+                // Polls every 4 seconds until the status is 1. A failed request or no result is
+                // tried again at the next poll. Any other exception ends polling silently,
+                // including the ThreadAbortException raised when the window closes.
                 while (true)
                 {
-                    SolbeRiaLibrary.APISdk.Model.UCenterOutput.OutputForWeiXinSubcribeStatu result;
-                    // The "try" entry checks the device's follow status; any other entry checks
-                    // the logged-in user's.
-                    if (BaseFrom == "try")
+                    SolbeRiaLibrary.APISdk.Model.UCenterOutput.OutputForWeiXinSubcribeStatu result = null;
+                    try
                     {
-                        result = SolbeRiaLibrary.APISdk.ServiceAPI.WeiXinAPIUtil.GetDeviceWeiXinSubscribeStatus();
+                        // The "try" entry checks the device's follow status; any other entry checks
+                        // the logged-in user's.
+                        if (BaseFrom == "try")
+                        {
+                            result = SolbeRiaLibrary.APISdk.ServiceAPI.WeiXinAPIUtil.GetDeviceWeiXinSubscribeStatus();
 
+                        }
+                        else
+                        {
+                            result = SolbeRiaLibrary.APISdk.ServiceAPI.WeiXinAPIUtil.GetUserWeiXinSubscribeStatus(MailSend.Other.PublicValue.SolbeRia.UserName);
+                        }
                     }
-                    else
-                    {
-                        result = SolbeRiaLibrary.APISdk.ServiceAPI.WeiXinAPIUtil.GetUserWeiXinSubscribeStatus(MailSend.Other.PublicValue.SolbeRia.UserName);
-                    }
-                    if (result.SubScribeStatus == 1)
+                    catch
+                    { }
+                    if (result != null && result.SubScribeStatus == 1)
                     {
                         CheckResult(); break;
                     }
 
-                    Console.WriteLine(string.Format("时间{0}：当前绑定状态：{1}", DateTime.Now, result.SubScribeStatus));
+                    Console.WriteLine(string.Format("时间{0}：当前绑定状态：{1}", DateTime.Now, result?.SubScribeStatus));
                     Thread.Sleep(4000);
                 }
             }
