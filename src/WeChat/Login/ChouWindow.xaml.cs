@@ -128,8 +128,8 @@ namespace WeChat.Login
         {
             try
             {
-                // IsChecked is bool?, and == true is already false for null.
-                if (chk_NeverShow.IsChecked == true && chk_NeverShow.IsChecked != null)
+                // IsChecked is bool?, and == true is false for null.
+                if (chk_NeverShow.IsChecked == true)
                 {
                     string hardCode = SolbeRiaLibrary.APISdk.Utils.HardDeviceUtils.GetDeviceCode();
                     BizQQSend.AppLogin.QR.RegUnit.SaveSetting(hardCode, "1");/*将关注状态写入注册表，不再显示该窗口*/
